@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine's scene loading: the scene asked for replaces the current one at the end of the frame.
+namespace UnityEngine.SceneManagement;
+
+public static class SceneManager
+{
+    public static void LoadScene(int sceneBuildIndex) => Engine.load = sceneBuildIndex;
+
+    public static void LoadScene(string sceneName) => Engine.load = Engine.scenes.FindIndex(s => s.name == sceneName);
+}
