@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's scene loading: the scene asked for replaces the current one at the end of the frame.
+// Stand-in for the Unity engine's scene loading.
 namespace UnityEngine.SceneManagement;
 
 public static class SceneManager

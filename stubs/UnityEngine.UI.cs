@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI: a Text holds the string that the screen shows.
+// Stand-in for the Unity engine's UI.
 namespace UnityEngine.UI;
 
 public class Text : Component

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine, which these machines lack: it runs the scripts in src/ frame by frame
-// (their messages, coroutines, triggers, scenes and input), with only the members that src/ and the start call.
+// Stand-in for the Unity engine, which these machines lack: it runs the scripts in src/ frame by frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,22 +12,24 @@ public class Object
 {
     public static void Destroy(GameObject obj) => Engine.destroyed.Add(obj);
 
-    public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
+    public static void Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         var copy = new GameObject(original.name) { tag = original.tag, transform = { position = position, rotation = rotation } };
-        foreach (var component in original.components) copy.components.Add(component.CopyTo(copy));
+        foreach (var component in original.components)
+        {
+            var clone = (Component)component.MemberwiseClone();
+            clone.gameObject = copy;
+            copy.components.Add(clone);
+        }
         Engine.objects.Add(copy);
-        return copy;
     }
 }
 
-public class GameObject : Object
+public class GameObject(string name) : Object
 {
-    public string name, tag;
+    public string name = name, tag;
     public Transform transform = new Transform();
     internal List<Component> components = new List<Component>();
-
-    public GameObject(string name) => this.name = name;
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
@@ -46,13 +47,6 @@ public class Component : Object
     public Transform transform => gameObject.transform;
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-    internal Component CopyTo(GameObject copy)
-    {
-        var component = (Component)MemberwiseClone();
-        component.gameObject = copy;
-        return component;
-    }
 }
 
 public class Transform
@@ -88,6 +82,8 @@ public static class Engine
 
     static List<MonoBehaviour> Scripts() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
 
+    static void Send(string message) => Scripts().Where(started.Contains).ToList().ForEach(s => s.Send(message));
+
     internal static void Run(IEnumerator routine)
     {
         if (routine.MoveNext())
@@ -99,7 +95,6 @@ public static class Engine
         objects = scenes[buildIndex].build();
         started.Clear();
         coroutines.Clear();
-        touching.Clear();
         load = null;
     }
 
@@ -124,22 +119,20 @@ public static class Engine
             }
         touching = now;
 
-        Scripts().Where(started.Contains).ToList().ForEach(s => s.Send("Update"));
+        Send("Update");
         var due = coroutines.Where(c => c.at <= time).ToList();
         coroutines.RemoveAll(due.Contains);
         due.ForEach(c => Run(c.routine));
-        Scripts().Where(started.Contains).ToList().ForEach(s => s.Send("LateUpdate"));
+        Send("LateUpdate");
         objects.RemoveAll(destroyed.Contains);
         destroyed.Clear();
         if (load is int buildIndex) Load(buildIndex);
     }
 }
 
-public class WaitForSeconds
+public class WaitForSeconds(float seconds)
 {
-    internal float seconds;
-
-    public WaitForSeconds(float seconds) => this.seconds = seconds;
+    internal float seconds = seconds;
 }
 
 public static class Time
@@ -169,43 +162,37 @@ public static class Application
 
 public class SerializeField : Attribute { }
 
-public class RangeAttribute : Attribute
-{
-    public RangeAttribute(float min, float max) { }
-}
+public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
-public struct Vector2
+public struct Vector2(float x, float y)
 {
-    public float x, y;
-
-    public Vector2(float x, float y) { this.x = x; this.y = y; }
+    public float x = x, y = y;
 }
 
 public struct Vector3
 {
-    public float x, y, z;
+    internal N.Vector3 v;
 
-    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+    Vector3(N.Vector3 v) => this.v = v;
+    public Vector3(float x, float y, float z) => v = new(x, y, z);
 
-    public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+    public float magnitude => v.Length();
 
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.v + b.v);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.v - b.v);
+    public static Vector3 operator *(Vector3 a, float d) => new(a.v * d);
 
-    public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+    public override string ToString() => $"({v.X:F2}, {v.Y:F2}, {v.Z:F2})";
 
     // The direction turns through the angle between a and b by t; the length goes from one to the other.
     public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
     {
         t = Math.Clamp(t, 0, 1);
-        N.Vector3 u = new(a.x, a.y, a.z), v = new(b.x, b.y, b.z);
-        float la = u.Length(), lb = v.Length();
-        float angle = MathF.Acos(Math.Clamp(N.Vector3.Dot(u, v) / (la * lb), -1, 1));
+        float la = a.magnitude, lb = b.magnitude;
+        float angle = MathF.Acos(Math.Clamp(N.Vector3.Dot(a.v, b.v) / (la * lb), -1, 1));
         // No plane to turn in (a zero or parallel vector): a straight line.
         if (!(MathF.Sin(angle) > 1e-5f)) return a + (b - a) * t;
-        var r = (u / la * MathF.Sin((1 - t) * angle) + v / lb * MathF.Sin(t * angle)) / MathF.Sin(angle) * (la + (lb - la) * t);
-        return new Vector3(r.X, r.Y, r.Z);
+        return new((a.v / la * MathF.Sin((1 - t) * angle) + b.v / lb * MathF.Sin(t * angle)) / MathF.Sin(angle) * (la + (lb - la) * t));
     }
 }
 
@@ -218,8 +205,11 @@ public struct Quaternion
     public static Quaternion identity => new Quaternion(N.Quaternion.Identity);
 
     // Z forward, Y up: turn about Y to the heading, then tilt about X to the slope.
-    public static Quaternion LookRotation(Vector3 forward) => new Quaternion(N.Quaternion.CreateFromYawPitchRoll(
-        MathF.Atan2(forward.x, forward.z), -MathF.Atan2(forward.y, MathF.Sqrt(forward.x * forward.x + forward.z * forward.z)), 0));
+    public static Quaternion LookRotation(Vector3 forward)
+    {
+        var f = forward.v;
+        return new(N.Quaternion.CreateFromYawPitchRoll(MathF.Atan2(f.X, f.Z), -MathF.Atan2(f.Y, MathF.Sqrt(f.X * f.X + f.Z * f.Z)), 0));
+    }
 
     public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
     {
