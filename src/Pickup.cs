@@ -3,12 +3,11 @@ using UnityEngine;
 public class Pickup : MonoBehaviour
 {
 
-    Spawns spawn = new Spawns();
-    private int CountThem;
+    Spawns spawn;
     // Start is called before the first frame update
     private void Start()
     {
-       spawn.countDog = CountThem;
+       spawn = FindObjectOfType<Spawns>();
     }
 
     /// <summary>
@@ -21,7 +20,7 @@ public class Pickup : MonoBehaviour
             print("Dog picked up");
             // Destroy takes effect at the end of the frame, so the following line still runs.
             Destroy(this.gameObject);
-            CountThem--;
+            spawn.countDog--;
         }
     }
 }

@@ -19,6 +19,6 @@ public class PlayerFollow : MonoBehaviour
     {
         Vector3 newPos = PlayerTransform.position + _cameraOffset;
         // At 0.5 the camera covers half the remaining distance each frame.
-        transform.position = Vector3.Slerp(transform.position, newPos, SmoothFactor);
+        transform.position = Vector3.Lerp(transform.position, newPos, SmoothFactor);
     }
 }

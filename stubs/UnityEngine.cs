@@ -12,6 +12,8 @@ public class Object
 {
     public static void Destroy(GameObject obj) => Engine.destroyed.Add(obj);
 
+    public static T FindObjectOfType<T>() => Engine.objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+
     public static void Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         var copy = new GameObject(original.name) { tag = original.tag, transform = { position = position, rotation = rotation } };
@@ -184,16 +186,7 @@ public struct Vector3
 
     public override string ToString() => $"({v.X:F2}, {v.Y:F2}, {v.Z:F2})";
 
-    // The direction turns through the angle between a and b by t; the length goes from one to the other.
-    public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-    {
-        t = Math.Clamp(t, 0, 1);
-        float la = a.magnitude, lb = b.magnitude;
-        float angle = MathF.Acos(Math.Clamp(N.Vector3.Dot(a.v, b.v) / (la * lb), -1, 1));
-        // No plane to turn in (a zero or parallel vector): a straight line.
-        if (!(MathF.Sin(angle) > 1e-5f)) return a + (b - a) * t;
-        return new((a.v / la * MathF.Sin((1 - t) * angle) + b.v / lb * MathF.Sin(t * angle)) / MathF.Sin(angle) * (la + (lb - la) * t));
-    }
+    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
 }
 
 public struct Quaternion

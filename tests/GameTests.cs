@@ -79,16 +79,19 @@ public class GameTests
     }
 
     [Fact]
-    public void PlayerEnteringADogRemovesItAndScores150AndOtherCollidersDoNothing()
+    public void PlayerEnteringADogRemovesItScores150AndRespawnsOneAndOtherCollidersDoNothing()
     {
         ScoringSystem.theScore = 0;
         StartGame();
         // Eight dogs on three points: some touch each other.
         Assert.Contains("SCORE: 0", Run("move 0 0 12"));
         Assert.Equal(8, Dogs().Length);
-        Dogs()[0].transform.position = new Vector3(2, 0, 0);
+        var dog = Dogs()[0];
+        dog.transform.position = new Vector3(2, 0, 0);
         Assert.Contains("SCORE: 150", Run("move 1 0 16"));
-        Assert.Equal(7, Dogs().Length);
+        // The spawner's count drops, so it puts a new dog in.
+        Assert.DoesNotContain(dog, Engine.objects);
+        Assert.Equal(8, Dogs().Length);
     }
 
     [Fact]
